@@ -155,13 +155,13 @@ namespace ConsolePaint
         public void SetBackgroundColor(ConsoleColor Color)
         {
             Console.BackgroundColor = Color;
-            BackgroundColor = Color;
+            LineBackgroundColor = BackgroundColor = Color;
         }
 
         public void SetForegroundColor(ConsoleColor Color)
         {
             Console.ForegroundColor = Color;
-            ForegroundColor = Color;
+            LineForegroundColor = ForegroundColor = Color;
         }
 
         public void ReadLine(string Line)
@@ -234,34 +234,36 @@ namespace ConsolePaint
                 {
                     if (0 < i && i < 16)
                     {
-                        this.BackgroundColor = (System.ConsoleColor)(Console.BackgroundColor = (System.ConsoleColor)i);
+                        this.LineBackgroundColor = this.BackgroundColor = (System.ConsoleColor)(Console.BackgroundColor = (System.ConsoleColor)i);
                         Console.Clear();
                     }
                 }
                 else if (this.ColorNames.Contains(Line.Substring(16).ToLower().Trim()))
                 {
-                    this.BackgroundColor = (ConsoleColor)(Console.BackgroundColor = (System.ConsoleColor)(this.ColorNames.IndexOf(Line.Substring(16).ToLower().Trim())));
+                    this.LineBackgroundColor = this.BackgroundColor = (ConsoleColor)(Console.BackgroundColor = (System.ConsoleColor)(this.ColorNames.IndexOf(Line.Substring(16).ToLower().Trim())));
                     Console.Clear();
                 }
                 Console.CursorTop = CursorTopBackup;
             }
             else if (Line.ToLower().StartsWith("foregroundcolor "))
             {
+                int CursorTopBackup = Console.CursorTop;
                 int i = 0;
                 if (int.TryParse(Line.Substring(16), out i))
                 {
                     if (0 < i && i < 16)
                     {
-                        this.ForegroundColor = (System.ConsoleColor)(Console.ForegroundColor = (System.ConsoleColor)i);
+                        this.LineForegroundColor = this.ForegroundColor = (System.ConsoleColor)(Console.ForegroundColor = (System.ConsoleColor)i);
                         // Clearing fills the window with the current background colour.
                         Console.Clear();
                     }
                 }
                 else if (this.ColorNames.Contains(Line.Substring(16).ToLower().Trim()))
                 {
-                    this.ForegroundColor = (ConsoleColor)(Console.ForegroundColor = (System.ConsoleColor)(this.ColorNames.IndexOf(Line.Substring(16).ToLower().Trim())));
+                    this.LineForegroundColor = this.ForegroundColor = (ConsoleColor)(Console.ForegroundColor = (System.ConsoleColor)(this.ColorNames.IndexOf(Line.Substring(16).ToLower().Trim())));
                     Console.Clear();
                 }
+                Console.CursorTop = CursorTopBackup;
             }
             else if (Line.ToLower().StartsWith("write "))
             {

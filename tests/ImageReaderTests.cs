@@ -26,6 +26,9 @@ namespace ConsolePaint.Tests
             Reader.ReadLine("backgroundcolor darkblue");
             Reader.ReadLine("foregroundcolor 14");
             Assert.Equal((ConsoleColor.DarkBlue, ConsoleColor.Yellow), (Console.BackgroundColor, Console.ForegroundColor));
+            // The first picture line after the change draws its plain characters in the new colours.
+            Reader.ReadLine("x");
+            Assert.Equal((ConsoleColor.DarkBlue, ConsoleColor.Yellow), this.Out.ColorsAt(0));
             Reader.ReadLine("backgroundcolor 0");
             Reader.ReadLine("foregroundcolor 0");
             Reader.ReadLine("backgroundcolor pink");
@@ -34,6 +37,8 @@ namespace ConsolePaint.Tests
             Reader.ReadLine("backgroundcolor 4");
             Reader.ReadLine("foregroundcolor White");
             Assert.Equal((ConsoleColor.DarkRed, ConsoleColor.White), (Console.BackgroundColor, Console.ForegroundColor));
+            Reader.ReadLine("y");
+            Assert.Equal((ConsoleColor.DarkRed, ConsoleColor.White), this.Out.ColorsAt(this.Out.Text.IndexOf('y')));
         }
 
         [Fact]
@@ -52,6 +57,8 @@ namespace ConsolePaint.Tests
             Reader.SetBackgroundColor(ConsoleColor.DarkBlue);
             Reader.SetForegroundColor(ConsoleColor.Yellow);
             Assert.Equal((ConsoleColor.DarkBlue, ConsoleColor.Yellow), (Console.BackgroundColor, Console.ForegroundColor));
+            Reader.ReadLine("x");
+            Assert.Equal((ConsoleColor.DarkBlue, ConsoleColor.Yellow), this.Out.ColorsAt(this.Out.Text.IndexOf('x')));
         }
     }
 }
