@@ -205,7 +205,7 @@ namespace ConsolePaint
             }
             else if (Line.ToLower().StartsWith("unset "))
             {
-                if (this.CharsList.Contains(Line[6]))
+                if (Line.Length > 6 && this.CharsList.Contains(Line[6]))
                 {
                     this.CharsColor.RemoveAt(this.CharsList.IndexOf(Line[6]));
                     this.CharsList.Remove(Line[6]);
@@ -284,8 +284,11 @@ namespace ConsolePaint
                         {
                             // Looks for the '>' that closes the tag, passing over any '>' written
                             // as '>' between single quotes, so tag text can hold that character.
+                            // A tag with no closing '>' runs to the end of the line.
                             i = Line.IndexOf('>', i + 1);
-                        } while (Line[i - 1] == '\'' && Line[i + 1] == '\'');
+                            if (i < 0)
+                                i = Line.Length;
+                        } while (i < Line.Length - 1 && Line[i - 1] == '\'' && Line[i + 1] == '\'');
                         string Control = Line.Substring(Start, i - Start);
                         // Turns a quoted '>' back into a plain one; for example "<text a'>'b>"
                         // writes "a>b".

@@ -21,7 +21,7 @@ namespace ConsolePaint.Tests
         public void PaintStringDrawsToTheEndAndStopsQuietlyAtAFailingLine()
         {
             Painter.Paint("ab\ncd");
-            Painter.Paint("unset \nef");
+            Painter.Paint("hight 1000\nef");
             Assert.Equal("ab\ncd\n", this.Out.Text);
         }
 
@@ -37,7 +37,7 @@ namespace ConsolePaint.Tests
         [Fact]
         public void SetAndUnsetMapCharactersToColours()
         {
-            Painter.Paint(new[] { "set a red", "set b 9", "set c 0", "set d 16", "set e pink", "set < red", "set > red", "abcde>", "set a green", "unset b", "ab" });
+            Painter.Paint(new[] { "set a red", "set b 9", "set c 0", "set d 16", "set e pink", "set < red", "set > red", "abcde>", "set a green", "unset b", "unset ", "ab" });
             // A mapped character is drawn as a space in its colour, the others as they are.
             Assert.Equal("  cde>\n b\n", this.Out.Text);
             Assert.Equal((ConsoleColor.Red, this.Fore), this.Out.ColorsAt(0));
@@ -51,8 +51,9 @@ namespace ConsolePaint.Tests
         [Fact]
         public void WriteAndTextTagPrintTextAndColourTagsLastOneLine()
         {
-            Painter.Paint(new[] { "write  a <b>", "x<text a'>'b>", "p<backgroundcolor=red>q<foregroundcolor=2>r", "s" });
-            Assert.Equal(" a <b>\nxa>b\npqr\ns\n", this.Out.Text);
+            Painter.Paint(new[] { "write  a <b>", "x<text a'>'b>", "p<backgroundcolor=red>q<foregroundcolor=2>r", "s", "<text 'c'>", "<text d" });
+            // A tag with no closing '>' runs to the end of its line.
+            Assert.Equal(" a <b>\nxa>b\npqr\ns\n'c'\nd\n", this.Out.Text);
             string Text = this.Out.Text;
             Assert.Equal((this.Back, this.Fore), this.Out.ColorsAt(Text.IndexOf('p')));
             Assert.Equal((ConsoleColor.Red, this.Fore), this.Out.ColorsAt(Text.IndexOf('q')));
