@@ -234,13 +234,13 @@ namespace ConsolePaint
                 {
                     if (0 < i && i < 16)
                     {
-                        this.LineBackgroundColor = this.BackgroundColor = (System.ConsoleColor)(Console.BackgroundColor = (System.ConsoleColor)i);
+                        this.LineBackgroundColor = this.BackgroundColor = Console.BackgroundColor = (ConsoleColor)i;
                         Console.Clear();
                     }
                 }
                 else if (this.ColorNames.Contains(Line.Substring(16).ToLower().Trim()))
                 {
-                    this.LineBackgroundColor = this.BackgroundColor = (ConsoleColor)(Console.BackgroundColor = (System.ConsoleColor)(this.ColorNames.IndexOf(Line.Substring(16).ToLower().Trim())));
+                    this.LineBackgroundColor = this.BackgroundColor = Console.BackgroundColor = (ConsoleColor)this.ColorNames.IndexOf(Line.Substring(16).ToLower().Trim());
                     Console.Clear();
                 }
                 Console.CursorTop = CursorTopBackup;
@@ -253,14 +253,14 @@ namespace ConsolePaint
                 {
                     if (0 < i && i < 16)
                     {
-                        this.LineForegroundColor = this.ForegroundColor = (System.ConsoleColor)(Console.ForegroundColor = (System.ConsoleColor)i);
+                        this.LineForegroundColor = this.ForegroundColor = Console.ForegroundColor = (ConsoleColor)i;
                         // Clearing fills the window with the current background colour.
                         Console.Clear();
                     }
                 }
                 else if (this.ColorNames.Contains(Line.Substring(16).ToLower().Trim()))
                 {
-                    this.LineForegroundColor = this.ForegroundColor = (ConsoleColor)(Console.ForegroundColor = (System.ConsoleColor)(this.ColorNames.IndexOf(Line.Substring(16).ToLower().Trim())));
+                    this.LineForegroundColor = this.ForegroundColor = Console.ForegroundColor = (ConsoleColor)this.ColorNames.IndexOf(Line.Substring(16).ToLower().Trim());
                     Console.Clear();
                 }
                 Console.CursorTop = CursorTopBackup;
@@ -308,7 +308,7 @@ namespace ConsolePaint
                             }
                             else if (this.ColorNames.Contains(Control.Substring(16)))
                             {
-                                this.LineBackgroundColor = (System.ConsoleColor)(this.ColorNames.IndexOf(Control.Substring(16)));
+                                this.LineBackgroundColor = (ConsoleColor)this.ColorNames.IndexOf(Control.Substring(16));
                             }
                         }
                         else if (Control.ToLower().Trim().StartsWith("foregroundcolor="))
@@ -324,7 +324,7 @@ namespace ConsolePaint
                             }
                             else if (this.ColorNames.Contains(Control.Substring(16)))
                             {
-                                this.LineForegroundColor = (System.ConsoleColor)(this.ColorNames.IndexOf(Control.Substring(16)));
+                                this.LineForegroundColor = (ConsoleColor)this.ColorNames.IndexOf(Control.Substring(16));
                             }
                         }
                         else if (Control.ToLower().Trim().StartsWith("text "))
@@ -338,7 +338,7 @@ namespace ConsolePaint
                     {
                         // A mapped character is drawn as a space, so only its background colour
                         // shows, making one block of the picture.
-                        Console.BackgroundColor = (System.ConsoleColor)(this.CharsColor[this.CharsList.IndexOf(Ch)]);
+                        Console.BackgroundColor = (ConsoleColor)this.CharsColor[this.CharsList.IndexOf(Ch)];
                         Console.Write(' ');
                     }
                     else
